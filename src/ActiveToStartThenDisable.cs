@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Objects with children are parked far away instead of being disabled, so they stay active.
+/// </summary>
+[System.Serializable]
+public class ActiveToStartThenDisable : UnityEngine.MonoBehaviour
+{
+    public bool hasChildren;
+    public bool disableAfterLoad;
+
+    public ActiveToStartThenDisable () {
+    }
+
+    public virtual void Awake () {
+        if (!hasChildren) ((UnityEngine.Component) this).gameObject.SetActive(false);
+        else ((UnityEngine.Component) this).transform.position = new UnityEngine.Vector3(0 - 300, 0 - 300, 0 - 300);
+    }
+
+    /// <summary>
+    /// After a load, this hides the object again only when disableAfterLoad is set.
+    /// </summary>
+    public virtual void OnDeserialized () {
+        if (this.disableAfterLoad) ((UnityEngine.Component)this).gameObject.SetActive(false);
+    }
+
+    public virtual void Main () {
+    }
+}

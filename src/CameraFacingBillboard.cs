@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class CameraFacingBillboard : UnityEngine.MonoBehaviour
+{
+    public CameraFacingBillboard () {
+    }
+
+    /// <summary>
+    /// A parent is required. The scale is set while detached and the object is reattached keeping
+    /// its world transform, so a parent scale of 2,2,2 gives a world scale of 2,2,2.
+    /// </summary>
+    public virtual void Start () {
+        UnityEngine.Transform a = ((UnityEngine.Component) this).transform.parent;
+        ((UnityEngine.Component) this).transform.parent = null;
+        ((UnityEngine.Component) this).transform.localScale = new UnityEngine.Vector3(1 * ((UnityEngine.Component) a).transform.localScale.x, 1 * ((UnityEngine.Component) a).transform.localScale.y, 1 * ((UnityEngine.Component) a).transform.localScale.z);
+        ((UnityEngine.Component) this).transform.parent = a;
+    }
+
+    /// <summary>
+    /// This copies the camera's orientation instead of aiming at its position, so billboards stay
+    /// parallel to the view.
+    /// </summary>
+    public virtual void Update () {
+        if (Inventory.inventoryToggled) return;
+        ((UnityEngine.Component) this).transform.LookAt(((UnityEngine.Component) this).transform.position + UnityEngine.Camera.main.transform.rotation * UnityEngine.Vector3.forward, UnityEngine.Camera.main.transform.rotation * UnityEngine.Vector3.up);
+    }
+
+    public virtual void Main () {
+    }
+}
