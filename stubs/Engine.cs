@@ -199,6 +199,9 @@ namespace UnityEngine
 			} catch (TargetInvocationException e) {
 				Error(e.InnerException);
 				return true;
+			} catch (ArgumentException e) {
+				Error(e);
+				return true;
 			}
 			if (result is IEnumerator routine) StartCoroutine(mb, routine);
 			return true;
