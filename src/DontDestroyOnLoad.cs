@@ -71,7 +71,7 @@ public class DontDestroyOnLoad : MonoBehaviour
     
     public virtual void NewGame() {
     	stringInv = string.Empty;
-    	invRebecca = "MakeUpKit";
+    	invRebecca = "MakeUpKit,";
     	invMyles = string.Empty;
     }
     
