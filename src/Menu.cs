@@ -94,6 +94,7 @@ public class Menu : MonoBehaviour
 				// starting. DeleteMySave or GetMeOut then handles the choice.
 				if(LevelSerializer.SavedGames.Count > 0)
 				{
+					dMenuIsOn = true;
 					d1.SetActive(true);
 					d2.SetActive(true);
 					d3.SetActive(true);

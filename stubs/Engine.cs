@@ -52,7 +52,7 @@ namespace UnityEngine
 		internal static string pendingLevel;
 		internal static AsyncOperation pendingAsync;
 		internal static string loadedLevelName = "";
-		internal static Action afterStarts;
+		internal static Action afterWakes, afterStarts;
 		internal static Touch[] touches = new Touch[0];
 		internal static KeyCode? keyHeld, keyUp;
 
@@ -73,7 +73,7 @@ namespace UnityEngine
 			pendingLevel = null;
 			pendingAsync = null;
 			loadedLevelName = "";
-			afterStarts = null;
+			afterWakes = afterStarts = null;
 			touches = new Touch[0];
 			keyHeld = keyUp = null;
 			Screen.width = 1280;
@@ -98,6 +98,9 @@ namespace UnityEngine
 			foreach (var go in Scene())
 				foreach (var mb in Behaviours(go))
 					if (!mb.awoken && go.activeInHierarchy) Wake(mb);
+			var woken = afterWakes;
+			afterWakes = null;
+			woken?.Invoke();
 			foreach (var go in Scene())
 				foreach (var mb in Behaviours(go))
 					if (mb.awoken && !mb.started && mb.enabled && go.activeInHierarchy && !mb.destroyed) {

@@ -169,12 +169,25 @@ public static class LevelSerializer
 		return snapshot;
 	}
 
-	// Called by the engine once a level is built: a pending save is laid over it.
+	// Called by the engine once a level is built: a pending save is laid over it once the level's
+	// objects have woken, as they do while it loads.
 	internal static void LevelBuilt()
 	{
 		if (pending == null) return;
 		var snapshot = pending;
 		pending = null;
+		IsDeserializing = true;
+		Engine.afterWakes = () => Restore(snapshot);
+		Engine.afterStarts = () => {
+			foreach (var go in Engine.Scene().Where(o => o.activeInHierarchy))
+				foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
+					if (!mb.destroyed) Engine.Call(mb, "OnDeserialized");
+			IsDeserializing = false;
+		};
+	}
+
+	static void Restore(Snapshot snapshot)
+	{
 		var states = snapshot.objects.GroupBy(o => o.path).ToDictionary(g => g.Key, g => new Queue<ObjectState>(g));
 		foreach (var go in LevelObjects().ToList()) {
 			if (!go) continue;
@@ -200,12 +213,5 @@ public static class LevelSerializer
 				}
 			}
 		}
-		IsDeserializing = true;
-		Engine.afterStarts = () => {
-			foreach (var go in Engine.Scene().Where(o => o.activeInHierarchy))
-				foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
-					if (!mb.destroyed) Engine.Call(mb, "OnDeserialized");
-			IsDeserializing = false;
-		};
 	}
 }
