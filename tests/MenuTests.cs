@@ -93,7 +93,7 @@ public class MenuTests : LevelTest
 		Run(1.5f);
 		Assert.True(VolumeFadeOut.fadeOutMusic);
 		Assert.True(cam.GetComponent<AudioSource>().volume < 1);
-		Assert.Equal("MakeUpKit", Get<DontDestroyOnLoad>("DONTDESTROY").invRebecca);
+		Assert.Equal("MakeUpKit,", Get<DontDestroyOnLoad>("DONTDESTROY").invRebecca);
 		Run(1.1f);
 		Assert.Equal("OpeningCutscene", Application.loadedLevelName);
 		Assert.Equal("Loading 90%", loading.text);
@@ -172,7 +172,7 @@ public class MenuTests : LevelTest
 		Engine.Step();
 		Assert.Equal(0, CollectableCoins.coinTotal);
 		Assert.False(LoadingProgress.loadIsStarting || CameraMatch.miscStopTouches);
-		Assert.Equal("MakeUpKit", Get<DontDestroyOnLoad>("DONTDESTROY").invRebecca);
+		Assert.Equal("MakeUpKit,", Get<DontDestroyOnLoad>("DONTDESTROY").invRebecca);
 		TapCenter();
 		Assert.False(Get<AudioSource>("Click").isPlaying);
 		Get<ConvertJS>("OptionsButton").OpenOptions();
