@@ -49,9 +49,9 @@ public class ItemSelect : MonoBehaviour {
 	
 	public virtual void Update ()
 	{
-		if (Inventory.inventoryToggled == false) return;
 		// The frame the inventory opens is skipped, so the touch that opened it isn't read as a
-		// selection.
+		// selection. The skip is re-armed while the inventory is closed.
+		if (Inventory.inventoryToggled == false) { flagFirstFrame = true; return; }
 		if (flagFirstFrame == true) {
 			flagFirstFrame = false;
 		} else {
@@ -126,8 +126,6 @@ public class ItemSelect : MonoBehaviour {
 					}
 				}		
 			}	
-			// Re-arms the first-frame skip for the next time the inventory opens.
-			if (Inventory.inventoryToggled == false) flagFirstFrame = true;
 		}
 	}
 	
