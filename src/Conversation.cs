@@ -374,6 +374,7 @@ public class Conversation : MonoBehaviour {
 
 		StopCharsTalking();
 		pTimer = 0;
+		skipIsAllowed = false;
 		nextMsg = false;
 		
 		}

@@ -289,6 +289,7 @@ public class ConvoSub1 : MonoBehaviour {
 			StopCharsTalking();
 			
 			pTimer = 0;
+			skipIsAllowed = false;
 			nextMsg = false;
 			}else{
 			

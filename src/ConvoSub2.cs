@@ -283,6 +283,7 @@ public class ConvoSub2 : MonoBehaviour {
 			StopCharsTalking();
 			
 			pTimer = 0;
+			skipIsAllowed = false;
 			nextMsg = false;
 			}else{
 			
