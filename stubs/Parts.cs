@@ -109,7 +109,6 @@ namespace UnityEngine
 	public struct ClothSkinningCoefficient
 	{
 		public float maxDistance;
-		public float collisionSphereDistance;
 	}
 
 	public class Cloth : Component
