@@ -114,7 +114,7 @@ namespace UnityEngine
 			EachLive("Update");
 			foreach (var co in coroutines.ToList()) {
 				if (!co.owner || !co.owner.gameObject.activeInHierarchy) { Stop(co); continue; }
-				if (co.done || co.frame >= frameCount || (co.waitingFor != null && !co.waitingFor.done) || time < co.resumeAt - 1e-7) continue;
+				if (co.done || co.frame >= frameCount || time < co.resumeAt - 1e-7) continue;
 				Advance(co);
 			}
 			foreach (var inv in invokes.ToList()) {
@@ -125,12 +125,7 @@ namespace UnityEngine
 			}
 			CheckTriggers();
 			drawn.Clear();
-			foreach (var go in Scene())
-				foreach (var mb in Behaviours(go))
-					if (mb.started && mb.enabled && go.activeInHierarchy && !mb.destroyed) {
-						GUI.BeginCall();
-						Call(mb, "OnGUI");
-					}
+			EachLive("OnGUI", GUI.BeginCall);
 			foreach (var d in destroys.ToList())
 				if (time >= d.due - 1e-7) {
 					destroys.Remove(d);
@@ -159,11 +154,14 @@ namespace UnityEngine
 		internal static List<GameObject> Scene() => objects.Where(o => o.inScene).ToList();
 		static List<MonoBehaviour> Behaviours(GameObject go) => go.components.OfType<MonoBehaviour>().ToList();
 
-		static void EachLive(string method)
+		static void EachLive(string method, Action before = null)
 		{
 			foreach (var go in Scene())
 				foreach (var mb in Behaviours(go))
-					if (mb.started && mb.enabled && go.activeInHierarchy && !mb.destroyed) Call(mb, method);
+					if (mb.started && mb.enabled && go.activeInHierarchy && !mb.destroyed) {
+						before?.Invoke();
+						Call(mb, method);
+					}
 		}
 
 		internal static void Wake(MonoBehaviour mb)
@@ -256,7 +254,6 @@ namespace UnityEngine
 			if (!more) { Stop(co); return; }
 			object y = co.routine.Current;
 			co.frame = frameCount;
-			co.waitingFor = y as Coroutine;
 			co.resumeAt = y is WaitForSeconds w ? time + w.seconds : time;
 		}
 

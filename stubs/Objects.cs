@@ -169,7 +169,6 @@ namespace UnityEngine
 		internal IEnumerator routine;
 		internal double resumeAt;
 		internal int frame;
-		internal Coroutine waitingFor;
 		internal bool done;
 	}
 
