@@ -73,6 +73,13 @@ public class ConvoBridge : MonoBehaviour {
 		
 	}
 	
+	/// <summary>
+	/// A "d" line of the conversation on this object opens its questions.
+	/// </summary>
+	public void ConvoDoSomething(){
+		TurnOnQuestions();
+	}
+	
 	public void OnGUI() {
 	
 		if(showQuestions){

@@ -3,7 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// One instance per valve handle. The indicator flags are static, so all instances share the same
-/// sixteen flags, and each instance's Start clears every one of them.
+/// sixteen flags and the win, and each instance's Start clears every one of them.
 /// </summary>
 [System.Serializable]
 public class WaterValve : MonoBehaviour
@@ -36,7 +36,7 @@ public class WaterValve : MonoBehaviour
 
 	private string valveGO;
 	
-	private bool youWin;
+	private static bool youWin;
 	private RaycastHit hit;
 	public GameObject wf;
 	public GameObject status;
@@ -48,6 +48,7 @@ public class WaterValve : MonoBehaviour
 	void Start()
 	{
 		valveGO = valve.name;
+		youWin = false;
 		
 		v1L1On = false;
 		v1L2On = false;

@@ -143,41 +143,51 @@ public class ConversationTests : GameTest
 	}
 
 	/// <summary>
-	/// A bridge with two questions (q1 leads to ConvoSub1, q2 to ConvoSub2), the exit texture and
-	/// the joysticks; the player camera is named "Camera" as ConvoSub1/2 and ConvoExit look for.
+	/// A "StartConvo" object ahead of the player whose conversation hands on to its questions (q1
+	/// leads to ConvoSub1, q2 to ConvoSub2), the exit texture and the joysticks; the player camera
+	/// is named "Camera" as ConvoSub1/2 and ConvoExit look for, CameraMatch also sits on "Player".
 	/// </summary>
 	static GameObject Bridge(bool q2Enabled)
 	{
 		Player().name = "Camera";
+		Make("Player", typeof(CameraMatch));
 		Make("Dual Joysticks");
 		var q1 = Gui("iGUIQuestion1", new Rect(40, 500, 600, 60));
 		var q2 = Gui("iGUIQuestion2", new Rect(40, 360, 600, 60));
 		var exit = Gui("iGUIXConvo", new Rect(1180, 20, 80, 80));
 		exit.AddComponent<ConvoExit>();
 		foreach (var g in new[] { q1, q2, exit }) g.GetComponent<GUITexture>().enabled = false;
-		var go = Make("Bridge", typeof(ConvoBridge), typeof(ConvoSub1), typeof(ConvoSub2), typeof(SubConvoDiversion));
-		var b = go.GetComponent<ConvoBridge>();
+		var go = Convo("Bridge", 1.5f, "m|I need to ask you something.", "d|").gameObject;
+		var b = go.AddComponent<ConvoBridge>();
 		(b.q1, b.q2, b.q2Enabled) = ("Where were you?", "Who did it?", q2Enabled);
-		Lines<ConvoSub1>(go, "d|", "m|At home.");
-		Lines<ConvoSub2>(go, "d|", "m|Not me.");
+		Lines<ConvoSub1>(go.AddComponent<ConvoSub1>().gameObject, "d|", "m|At home.");
+		Lines<ConvoSub2>(go.AddComponent<ConvoSub2>().gameObject, "d|", "m|Not me.");
+		go.AddComponent<SubConvoDiversion>();
 		return go;
 	}
 
-	[Fact]
-	public void QuestionsPlayTheirSubConversationsUntilTheExitIsTapped()
+	/// <summary>Taps the bridge's conversation and waits for its line to hand on to the questions.</summary>
+	static void Ask()
 	{
-		var bridge = Bridge(true);
+		Engine.Step();
+		TapCenter();
+		Assert.Equal(new[] { "I need to ask you something.", "Myles" }, Drawn());
+		Run(3.5f);
+	}
+
+	[Fact]
+	public void TappedConversationOpensItsQuestionsThatPlayTheirSubConversationsUntilTheExit()
+	{
+		Bridge(true);
 		var sticks = GameObject.Find("Dual Joysticks");
-		Engine.Step();
-		// Nothing in the scripts sends the first TurnOnQuestions; sent as the missing starter would.
-		bridge.SendMessage("TurnOnQuestions");
-		Engine.Step();
+		Ask();
 		Assert.Equal(new[] { "Where were you?", "Who did it?" }, Drawn());
 		Assert.True(Hud("iGUIXConvo").enabled);
+		Assert.True(Conversation.theresAConvoOn);
+		Assert.False(Hud("iGUI").enabled);
 		Tap(GameObject.Find("iGUIQuestion1"));
 		Assert.Equal(new[] { "At home.", "Myles" }, Drawn());
 		Assert.False(sticks.activeSelf);
-		Assert.False(Hud("iGUI").enabled);
 		Assert.True(ConvoSub2.guilty);
 		Run(3.2f);
 		Assert.Equal(new[] { "Where were you?", "Who did it?" }, Drawn());
@@ -192,17 +202,15 @@ public class ConversationTests : GameTest
 		Assert.True(sticks.activeSelf);
 		Assert.True(Hud("iGUI").enabled);
 		Assert.False(Hud("iGUIQuestion1").enabled || Hud("iGUIXConvo").enabled);
-		Assert.False(CameraMatch.miscStopTouches || Conversation.inSubConvo || ConvoBridge.convoExit);
+		Assert.False(CameraMatch.miscStopTouches || Conversation.inSubConvo || ConvoBridge.convoExit || Conversation.theresAConvoOn);
 		Assert.Empty(Engine.errors);
 	}
 
 	[Fact]
 	public void WithOneQuestionTheSubConversationEndsItAll()
 	{
-		var bridge = Bridge(false);
-		Engine.Step();
-		bridge.SendMessage("TurnOnQuestions");
-		Engine.Step();
+		Bridge(false);
+		Ask();
 		Assert.Equal(new[] { "Where were you?" }, Drawn());
 		Assert.False(Hud("iGUIQuestion2").enabled);
 		Tap(GameObject.Find("iGUIQuestion1"));
@@ -218,45 +226,18 @@ public class ConversationTests : GameTest
 	{
 		var bridge = Bridge(false);
 		bridge.GetComponent<ConvoSub1>().line3 = "m|Then out.";
-		Make("Player", typeof(CameraMatch));
+		Lines<Conversation>(bridge, "m|One", "m|Two", "d|").startLevelConvo = true;
 		Engine.frameTime = 0.25f;
-		Convo("Convo", 1.5f, "m|One", "m|Two").startLevelConvo = true;
 		for (int i = 0; i < 13; i++) Engine.Step();
 		Assert.Contains("One", Drawn());
 		// Begins in the frame the timer brings "Two" up, ends in the next.
 		Tap(GameObject.Find("iSkipDialog"));
 		Assert.Contains("Two", Drawn());
 		Run(4);
-		bridge.SendMessage("TurnOnQuestions");
 		Tap(GameObject.Find("iGUIQuestion1"));
 		for (int i = 0; i < 11; i++) Engine.Step();
 		Assert.Contains("At home.", Drawn());
 		Tap(GameObject.Find("iSkipDialog"));
 		Assert.Contains("Then out.", Drawn());
-	}
-
-	/// <summary>Stands in for the starter the scripts lack: a "d" line that opens the questions.</summary>
-	class AskQuestions : MonoBehaviour
-	{
-		void ConvoDoSomething() => SendMessage("TurnOnQuestions");
-	}
-
-	[Fact]
-	public void AConversationHandingOnToTheQuestionsKeepsItsHoldUntilTheExit()
-	{
-		var go = Bridge(true);
-		Make("Player", typeof(CameraMatch));
-		go.AddComponent<AskQuestions>();
-		Lines<Conversation>(go.AddComponent<Conversation>().gameObject, "m|Answer me.", "d|").startLevelConvo = true;
-		Engine.Step();
-		Run(3.2f);
-		Assert.Equal(new[] { "Where were you?", "Who did it?" }, Drawn());
-		Assert.True(Conversation.theresAConvoOn);
-		Assert.False(Hud("iGUI").enabled);
-		Tap(GameObject.Find("iGUIXConvo"));
-		Run(0.2f);
-		Assert.False(Conversation.theresAConvoOn);
-		Assert.True(Hud("iGUI").enabled);
-		Assert.Empty(Engine.errors);
 	}
 }

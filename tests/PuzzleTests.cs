@@ -356,6 +356,10 @@ public class PuzzleTests : GameTest
 		var flood = Act("Door_Flood", null);
 		Engine.Step();
 		Drain(t);
+		// Won: no arrow takes input any more.
+		Press(t[4]);
+		Assert.Equal((3, 3, 0, 4), (Level(1), Level(2), Level(3), Level(4)));
+		Assert.NotSame(green, Mat(segs[8]));
 		Run(3.2f);
 		var kay = GameObject.Find("Kayleigh");
 		Assert.True(kay.GetComponent<Animator>().GetBool("Saved"));
@@ -387,6 +391,21 @@ public class PuzzleTests : GameTest
 		Assert.Equal(new Vector3(0.316f, -0.151f, 0.05f), t[3].GetComponent<WaterValve>().deadKay.transform.localPosition);
 		Assert.True(GameObject.Find("light_ThisSide").GetComponent<FixLight>().sbGreen);
 		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void AValveLevelLoadedAgainAfterTheWinBeginsUnsolved()
+	{
+		GameObject[] t = null;
+		Engine.AddLevel("Flood", () => t = Valves());
+		Application.LoadLevel("Flood");
+		Engine.Step();
+		Engine.Step();
+		Drain(t);
+		Application.LoadLevel("Flood");
+		Run(0.1f);
+		Press(t[0]);
+		Assert.Equal((1, 0, 1, 0), (Level(1), Level(2), Level(3), Level(4)));
 	}
 
 	[Fact]
