@@ -37,6 +37,7 @@ public class ButtonPress : UnityEngine.MonoBehaviour
 
     public virtual void Start () {
         ButtonPress.positionHolder = 1;
+        ButtonPress.buttonsReady = true;
     }
 
     public virtual void Update () {

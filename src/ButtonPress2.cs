@@ -40,6 +40,7 @@ public class ButtonPress2 : UnityEngine.MonoBehaviour
 
     public virtual void Start () {
         ButtonPress2.positionHolder = 1;
+        ButtonPress2.buttonsReady = true;
     }
 
     public virtual void Update () {

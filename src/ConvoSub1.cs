@@ -159,7 +159,6 @@ public class ConvoSub1 : MonoBehaviour {
 		if(startConvo)
 		{		
 
-		// convoStarted is never cleared here, so the coroutine starts only once per component.
 		if (!convoStarted)
 		{
 		
@@ -321,7 +320,7 @@ public class ConvoSub1 : MonoBehaviour {
 			
 			// reset everything so loops will work
 			startConvo = false;
-			// Only startConvo is cleared here; convoStarted stays true.
+			convoStarted = false;
 			firstTime = true;
 			
 			// Turn on the questions for tapping

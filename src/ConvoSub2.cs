@@ -309,6 +309,7 @@ public class ConvoSub2 : MonoBehaviour {
 			ConvoBridge.goBackToBridge = false;
 			
 			// reset everything so loops will work
+			startConvo = false;
 			convoStarted = false;
 			firstTime = true;
 			

@@ -219,7 +219,8 @@ public class InventoryItemDescription : MonoBehaviour {
 		yield return new WaitForSeconds (3 + timerAdjust);
 		// If a load starts, the counter is left raised and the flags stay set.
 		if (LoadingProgress.loadIsStarting == true) yield break;
-		GetItem.InvItemDescEnd--;  // as above
+		// A forced end may have zeroed the counter while this timer ran.
+		if (GetItem.InvItemDescEnd > 0) GetItem.InvItemDescEnd--;  // as above
 		if (GetItem.InvItemDescEnd == 0 && GetItem.GetItemEnd == 0 && Conversation.theresAConvoOn == false && ItemSelect.showItemName == false && PuzzleQuit.puzzleActive == false && CameraMatch.matchIsOn == false) cameraMatch.SendMessage("GUIOn");
 		if (GetItem.InvItemDescEnd == 0) {
 			// this small text has to be set off as it's a unique GUI which doesn't follow the same rule as other GUI's (timer restarting itself because of the long GUI from the end action) 

@@ -324,15 +324,13 @@ public class WaterValve : MonoBehaviour
 				,-0.151f
 				,0.07f);
 				
-				Quaternion kayRotation = KayGameObject.transform.localRotation;
+				Vector3 kayRotation = KayGameObject.transform.localEulerAngles;
 				kayRotation.x = 152.2f;
-				KayGameObject.transform.localRotation = kayRotation;
-				kayRotation = KayGameObject.transform.localRotation;
+				KayGameObject.transform.localEulerAngles = kayRotation;
 				kayRotation.y = -90;
-				KayGameObject.transform.localRotation = kayRotation;
-				kayRotation = KayGameObject.transform.localRotation;
+				KayGameObject.transform.localEulerAngles = kayRotation;
 				kayRotation.z = -95;
-				KayGameObject.transform.localRotation = kayRotation;
+				KayGameObject.transform.localEulerAngles = kayRotation;
 				
 				yield return new WaitForSeconds(0.5f);
 			}

@@ -107,6 +107,17 @@ public class PuzzleTests : GameTest
 		Run(2);
 		Assert.Equal("SurvivalIsland_UndergroundBunkerRebecca", Application.loadedLevelName);
 		Assert.Empty(Engine.errors);
+		AKeypadLoadedAgainTakesTaps<ButtonPress>("but2");
+	}
+
+	void AKeypadLoadedAgainTakesTaps<T>(string button) where T : MonoBehaviour
+	{
+		GameObject[] k = null;
+		Engine.AddLevel("Keypad", () => k = Keypad<T>(button));
+		Application.LoadLevel("Keypad");
+		Run(0.1f);
+		Press(k[0]);
+		Assert.NotNull(GameObject.Find("newNum1"));
 	}
 
 	[Fact]
@@ -152,6 +163,7 @@ public class PuzzleTests : GameTest
 		Assert.True(axe.activeSelf && !bloody.activeSelf);
 		Assert.Contains("Thanks for freeing me", Drawn());
 		Assert.Empty(Engine.errors);
+		AKeypadLoadedAgainTakesTaps<ButtonPress2>("but4");
 	}
 
 	(KnightPuzzle, GameObject, GameObject) Knights()
@@ -385,9 +397,11 @@ public class PuzzleTests : GameTest
 		Press(flood);
 		Assert.Contains("The door is flooded", Drawn());
 		Run(3.5f);
+		var kay = GameObject.Find("Kayleigh");
 		Drain(t);
 		Run(3.2f);
-		Assert.False(GameObject.Find("Kayleigh"));
+		Assert.False(kay.activeSelf);
+		Assert.Equal(Quaternion.Euler(152.2f, -90, -95).eulerAngles, kay.transform.localEulerAngles);
 		Assert.Equal(new Vector3(0.316f, -0.151f, 0.05f), t[3].GetComponent<WaterValve>().deadKay.transform.localPosition);
 		Assert.True(GameObject.Find("light_ThisSide").GetComponent<FixLight>().sbGreen);
 		Assert.Empty(Engine.errors);
