@@ -14,15 +14,15 @@ public class ActiveToStartThenDisable : UnityEngine.MonoBehaviour
     }
 
     public virtual void Awake () {
-        if (!hasChildren) ((UnityEngine.Component) this).gameObject.SetActive(false);
-        else ((UnityEngine.Component) this).transform.position = new UnityEngine.Vector3(0 - 300, 0 - 300, 0 - 300);
+        if (!hasChildren) this.gameObject.SetActive(false);
+        else this.transform.position = new UnityEngine.Vector3(0 - 300, 0 - 300, 0 - 300);
     }
 
     /// <summary>
     /// After a load, this hides the object again only when disableAfterLoad is set.
     /// </summary>
     public virtual void OnDeserialized () {
-        if (this.disableAfterLoad) ((UnityEngine.Component)this).gameObject.SetActive(false);
+        if (this.disableAfterLoad) this.gameObject.SetActive(false);
     }
 
     public virtual void Main () {

@@ -25,11 +25,11 @@ public class AnimationActivateDeactivate : UnityEngine.MonoBehaviour
     /// go needs an AudioSource, and go2 needs one for PlayAudio2.
     /// </summary>
     public virtual void PlayAudio () {
-        ((UnityEngine.AudioSource) this.go.GetComponent<UnityEngine.AudioSource>()).Play();
+        this.go.GetComponent<UnityEngine.AudioSource>().Play();
     }
 
     public virtual void PlayAudio2 () {
-        ((UnityEngine.AudioSource) this.go2.GetComponent<UnityEngine.AudioSource>()).Play();
+        this.go2.GetComponent<UnityEngine.AudioSource>().Play();
     }
 
     public virtual void Main () {

@@ -47,24 +47,24 @@ public class ButtonPress : UnityEngine.MonoBehaviour
         // within 2 units reacts, so button names must be unique.
         foreach (UnityEngine.Touch ua in UnityEngine.Input.touches) if (ua.phase == UnityEngine.TouchPhase.Ended) {
             UnityEngine.Ray a = UnityEngine.Camera.main.ScreenPointToRay(ua.position);
-            if (UnityEngine.Physics.Raycast(a, out this.hit, 2.0f)) if (((UnityEngine.Object) this.hit.collider).name == ((UnityEngine.Object) ((UnityEngine.Component) this).gameObject).name) {
-                ((UnityEngine.AudioSource) UnityEngine.GameObject.Find("Group88").GetComponent<UnityEngine.AudioSource>()).Play();
+            if (UnityEngine.Physics.Raycast(a, out this.hit, 2.0f)) if (this.hit.collider.name == this.gameObject.name) {
+                UnityEngine.GameObject.Find("Group88").GetComponent<UnityEngine.AudioSource>().Play();
                 if (ButtonPress.positionHolder == 1) {
                     // The entry is this object's name, which CorrectCheck compares against the
                     // expected button names.
-                    ButtonPress.number1 = ((UnityEngine.Object) this).name;
+                    ButtonPress.number1 = this.name;
                     UnityEngine.GameObject a1 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.insNumber, this.pos1.transform.position, this.pos1.transform.rotation);
-                    ((UnityEngine.Object) a1).name = "newNum1";
+                    a1.name = "newNum1";
                 }
                 else if (ButtonPress.positionHolder == 2) {
-                    ButtonPress.number2 = ((UnityEngine.Object) this).name;
+                    ButtonPress.number2 = this.name;
                     UnityEngine.GameObject a2 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.insNumber, this.pos2.transform.position, this.pos2.transform.rotation);
-                    ((UnityEngine.Object) a2).name = "newNum2";
+                    a2.name = "newNum2";
                 }
                 else if (ButtonPress.positionHolder == 3) {
-                    ButtonPress.number3 = ((UnityEngine.Object) this).name;
+                    ButtonPress.number3 = this.name;
                     UnityEngine.GameObject a3 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.insNumber, this.pos3.transform.position, this.pos3.transform.rotation);
-                    ((UnityEngine.Object) a3).name = "newNum3";
+                    a3.name = "newNum3";
                     // CorrectCheck runs up to its first yield before this call returns.
                     // positionHolder then becomes 4, which blocks entries until the check resets
                     // it.
@@ -82,24 +82,24 @@ public class ButtonPress : UnityEngine.MonoBehaviour
 
     public virtual IEnumerator CorrectCheck () {
         if (ButtonPress.number1 == "but2" && ButtonPress.number2 == "but3" && ButtonPress.number3 == "but8") {
-            ((UnityEngine.AudioSource) UnityEngine.GameObject.Find("CardReaderPuzzle").GetComponent<UnityEngine.AudioSource>()).Play();
+            UnityEngine.GameObject.Find("CardReaderPuzzle").GetComponent<UnityEngine.AudioSource>().Play();
             // Stops all keypad input. This path leaves positionHolder at 4.
             ButtonPress.buttonsReady = false;
             UnityEngine.GameObject.Find("CutsceneView").SendMessage("DoTheJob");
             yield return new UnityEngine.WaitForSeconds(2.0f);
-            ((UnityEngine.Animation) UnityEngine.GameObject.Find("CrateSlide").GetComponent<UnityEngine.Animation>()).Play();
-            ((UnityEngine.AudioSource) UnityEngine.GameObject.Find("CrateSlide").GetComponent<UnityEngine.AudioSource>()).Play();
+            UnityEngine.GameObject.Find("CrateSlide").GetComponent<UnityEngine.Animation>().Play();
+            UnityEngine.GameObject.Find("CrateSlide").GetComponent<UnityEngine.AudioSource>().Play();
             yield return new UnityEngine.WaitForSeconds(2.0f);
-            ((UnityEngine.Animation) UnityEngine.GameObject.Find("Cover").GetComponent<UnityEngine.Animation>()).Play();
-            ((UnityEngine.AudioSource) UnityEngine.GameObject.Find("Cover").GetComponent<UnityEngine.AudioSource>()).Play();
+            UnityEngine.GameObject.Find("Cover").GetComponent<UnityEngine.Animation>().Play();
+            UnityEngine.GameObject.Find("Cover").GetComponent<UnityEngine.AudioSource>().Play();
             yield return new UnityEngine.WaitForSeconds(0.5f);
             UnityEngine.GameObject.Find("Cutscene2View").SendMessage("DoTheJob");
             yield return new UnityEngine.WaitForSeconds(1.0f);
-            ((UnityEngine.Component) UnityEngine.Camera.main).SendMessage("fadeOut");
+            UnityEngine.Camera.main.SendMessage("fadeOut");
             UnityEngine.GameObject.Find("LoadLevel").SendMessage("LoadLevelA", "SurvivalIsland_UndergroundBunkerRebecca");
         }
         else { 
-            ((UnityEngine.AudioSource) UnityEngine.GameObject.Find("crScreen").GetComponent<UnityEngine.AudioSource>()).Play();
+            UnityEngine.GameObject.Find("crScreen").GetComponent<UnityEngine.AudioSource>().Play();
             // Markers are found by name, so they are destroyed after 1 s. Entry restarts only
             // after the same 1 s wait.
             UnityEngine.Object.Destroy(UnityEngine.GameObject.Find("newNum1"), 1.0f);

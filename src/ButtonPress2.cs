@@ -50,27 +50,27 @@ public class ButtonPress2 : UnityEngine.MonoBehaviour
             UnityEngine.Ray a = UnityEngine.Camera.main.ScreenPointToRay(ua.position);
             // Only the button whose object name matches the collider hit within 2 units reacts, so
             // button names must be unique.
-            if (UnityEngine.Physics.Raycast(a, out this.hit, 2.0f)) if (((UnityEngine.Object) this.hit.collider).name == ((UnityEngine.Object) ((UnityEngine.Component) this).gameObject).name) {
-                    ((UnityEngine.AudioSource) UnityEngine.GameObject.Find("Group88").GetComponent<UnityEngine.AudioSource>()).Play();
+            if (UnityEngine.Physics.Raycast(a, out this.hit, 2.0f)) if (this.hit.collider.name == this.gameObject.name) {
+                    UnityEngine.GameObject.Find("Group88").GetComponent<UnityEngine.AudioSource>().Play();
                     if (ButtonPress2.positionHolder == 1) {
-                        ButtonPress2.number1 = ((UnityEngine.Object) this).name;
+                        ButtonPress2.number1 = this.name;
                         UnityEngine.GameObject a1 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.insNumber, this.pos1.transform.position, this.pos1.transform.rotation);
-                        ((UnityEngine.Object) a1).name = "newNum1";
+                        a1.name = "newNum1";
                     }
                     else if (ButtonPress2.positionHolder == 2) {
-                        ButtonPress2.number2 = ((UnityEngine.Object) this).name;
+                        ButtonPress2.number2 = this.name;
                         UnityEngine.GameObject a2 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.insNumber, this.pos2.transform.position, this.pos2.transform.rotation);
-                        ((UnityEngine.Object) a2).name = "newNum2";
+                        a2.name = "newNum2";
                     }
                     else if (ButtonPress2.positionHolder == 3) {
-                        ButtonPress2.number3 = ((UnityEngine.Object) this).name;
+                        ButtonPress2.number3 = this.name;
                         UnityEngine.GameObject a3 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.insNumber, this.pos3.transform.position, this.pos3.transform.rotation);
-                        ((UnityEngine.Object) a3).name = "newNum3";
+                        a3.name = "newNum3";
                     }
                     else if (ButtonPress2.positionHolder == 4) {
-                        ButtonPress2.number4 = ((UnityEngine.Object) this).name;
+                        ButtonPress2.number4 = this.name;
                         UnityEngine.GameObject a4 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.insNumber, this.pos4.transform.position, this.pos4.transform.rotation);
-                        ((UnityEngine.Object) a4).name = "newNum4";
+                        a4.name = "newNum4";
                         // CorrectCheck runs up to its first yield before this call returns.
                         // positionHolder then becomes 5 and blocks entries until it is reset.
                         this.StartCoroutine(CorrectCheck());
@@ -90,16 +90,16 @@ public class ButtonPress2 : UnityEngine.MonoBehaviour
             // The watch stop, card reader collider, table collider and input lock all happen
             // before the first yield, so they take effect in the same frame as the fourth entry.
             UnityEngine.GameObject.Find("iWatch").SendMessage("WinStop");
-            ((UnityEngine.Collider) UnityEngine.GameObject.Find("CardReaderPuzzle2").GetComponent<UnityEngine.Collider>()).enabled = true;
-            ((UnityEngine.AudioSource) UnityEngine.GameObject.Find("CardReaderPuzzle2").GetComponent<UnityEngine.AudioSource>()).Play();
-            ((UnityEngine.Collider) UnityEngine.GameObject.Find("table_lowpoly").GetComponent<UnityEngine.Collider>()).enabled = false;
+            UnityEngine.GameObject.Find("CardReaderPuzzle2").GetComponent<UnityEngine.Collider>().enabled = true;
+            UnityEngine.GameObject.Find("CardReaderPuzzle2").GetComponent<UnityEngine.AudioSource>().Play();
+            UnityEngine.GameObject.Find("table_lowpoly").GetComponent<UnityEngine.Collider>().enabled = false;
             ButtonPress2.buttonsReady = false;
             UnityEngine.GameObject.Find("CutScene").SendMessage("DoTheJob");
             yield return new UnityEngine.WaitForSeconds(2.0f);
-            ((UnityEngine.Animation) UnityEngine.GameObject.Find("Restraint_RF").GetComponent<UnityEngine.Animation>()).Play();
-            ((UnityEngine.AudioSource) UnityEngine.GameObject.Find("Restraint_RF").GetComponent<UnityEngine.AudioSource>()).Play();
+            UnityEngine.GameObject.Find("Restraint_RF").GetComponent<UnityEngine.Animation>().Play();
+            UnityEngine.GameObject.Find("Restraint_RF").GetComponent<UnityEngine.AudioSource>().Play();
             yield return new UnityEngine.WaitForSeconds(1.0f);
-            ((UnityEngine.Component) UnityEngine.Camera.main).SendMessage("fadeOut");
+            UnityEngine.Camera.main.SendMessage("fadeOut");
             UnityEngine.GameObject.Find("CutScene2").SendMessage("DoTheJob");
             yield return new UnityEngine.WaitForSeconds(1.0f);
             // transform.position returns a Vector3 value, so each axis is changed on a copy and
@@ -121,14 +121,14 @@ public class ButtonPress2 : UnityEngine.MonoBehaviour
             // at this point.
             UnityEngine.GameObject.Find("JasonBloody").SetActive(false);
             UnityEngine.GameObject.Find("Dragon Axe").SetActive(false);
-            ((UnityEngine.Component) UnityEngine.Camera.main).SendMessage("fadeIn");
+            UnityEngine.Camera.main.SendMessage("fadeIn");
             ((Conversation) this.jason.GetComponent(typeof(Conversation))).startConvo = true;
             // CameraMatchData.DoTheJob refuses to start while matchIsOn is true. Clearing it here
             // lets focus taps work again.
             CameraMatch.matchIsOn = false;
         }
         else { 
-            ((UnityEngine.AudioSource) UnityEngine.GameObject.Find("crScreen").GetComponent<UnityEngine.AudioSource>()).Play();
+            UnityEngine.GameObject.Find("crScreen").GetComponent<UnityEngine.AudioSource>().Play();
             // Markers are found by name, so they are destroyed after 1 s. Entry restarts only
             // after the same 1 s wait.
             UnityEngine.Object.Destroy(UnityEngine.GameObject.Find("newNum1"), 1.0f);

@@ -12,10 +12,10 @@ public class CameraFacingBillboard : UnityEngine.MonoBehaviour
     /// its world transform, so a parent scale of 2,2,2 gives a world scale of 2,2,2.
     /// </summary>
     public virtual void Start () {
-        UnityEngine.Transform a = ((UnityEngine.Component) this).transform.parent;
-        ((UnityEngine.Component) this).transform.parent = null;
-        ((UnityEngine.Component) this).transform.localScale = new UnityEngine.Vector3(1 * ((UnityEngine.Component) a).transform.localScale.x, 1 * ((UnityEngine.Component) a).transform.localScale.y, 1 * ((UnityEngine.Component) a).transform.localScale.z);
-        ((UnityEngine.Component) this).transform.parent = a;
+        UnityEngine.Transform a = this.transform.parent;
+        this.transform.parent = null;
+        this.transform.localScale = new UnityEngine.Vector3(1 * a.localScale.x, 1 * a.localScale.y, 1 * a.localScale.z);
+        this.transform.parent = a;
     }
 
     /// <summary>
@@ -24,7 +24,7 @@ public class CameraFacingBillboard : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void Update () {
         if (Inventory.inventoryToggled) return;
-        ((UnityEngine.Component) this).transform.LookAt(((UnityEngine.Component) this).transform.position + UnityEngine.Camera.main.transform.rotation * UnityEngine.Vector3.forward, UnityEngine.Camera.main.transform.rotation * UnityEngine.Vector3.up);
+        this.transform.LookAt(this.transform.position + UnityEngine.Camera.main.transform.rotation * UnityEngine.Vector3.forward, UnityEngine.Camera.main.transform.rotation * UnityEngine.Vector3.up);
     }
 
     public virtual void Main () {

@@ -53,15 +53,15 @@ public class CameraMatch : UnityEngine.MonoBehaviour
 
     public virtual void Start () {
         CameraMatch.matchIsOn = false;
-        this.fPCamera = ((UnityEngine.Component) this).gameObject;
+        this.fPCamera = this.gameObject;
         this.endTime = 2;
         // Start requires iMenu, iGUI, iGUIx, iProfile and iCompass to exist and be active, or Find
         // returns null.
-        this.iMenu = ((UnityEngine.GUITexture) UnityEngine.GameObject.Find("iMenu").GetComponent<UnityEngine.GUITexture>());
-        this.iInv = ((UnityEngine.GUITexture) UnityEngine.GameObject.Find("iGUI").GetComponent<UnityEngine.GUITexture>());
-        this.iGUIx = ((UnityEngine.GUITexture) UnityEngine.GameObject.Find("iGUIx").GetComponent<UnityEngine.GUITexture>());
-        this.iProfile = ((UnityEngine.GUITexture) UnityEngine.GameObject.Find("iProfile").GetComponent<UnityEngine.GUITexture>());
-        this.iCompass = ((UnityEngine.GUITexture) UnityEngine.GameObject.Find("iCompass").GetComponent<UnityEngine.GUITexture>());
+        this.iMenu = UnityEngine.GameObject.Find("iMenu").GetComponent<UnityEngine.GUITexture>();
+        this.iInv = UnityEngine.GameObject.Find("iGUI").GetComponent<UnityEngine.GUITexture>();
+        this.iGUIx = UnityEngine.GameObject.Find("iGUIx").GetComponent<UnityEngine.GUITexture>();
+        this.iProfile = UnityEngine.GameObject.Find("iProfile").GetComponent<UnityEngine.GUITexture>();
+        this.iCompass = UnityEngine.GameObject.Find("iCompass").GetComponent<UnityEngine.GUITexture>();
         this.compass1 = UnityEngine.GameObject.Find("iCompass");                
     }
 
@@ -75,8 +75,8 @@ public class CameraMatch : UnityEngine.MonoBehaviour
         if (UnityEngine.Time.time >= this.endTime) {
             // The exact snap to the target happens only after a frame that interpolated.
             if (this.justMatched) {
-                if (CameraMatch.doRotation) ((UnityEngine.Component) this).transform.rotation = this.targetPos.rotation;
-                ((UnityEngine.Component) this).transform.position = new UnityEngine.Vector3(this.targetPos.position.x, this.targetPos.position.y, this.targetPos.position.z);
+                if (CameraMatch.doRotation) this.transform.rotation = this.targetPos.rotation;
+                this.transform.position = new UnityEngine.Vector3(this.targetPos.position.x, this.targetPos.position.y, this.targetPos.position.z);
                 this.justMatched = false;
             }
             if (UnityEngine.Time.time >= this.endTime) {
@@ -96,12 +96,12 @@ public class CameraMatch : UnityEngine.MonoBehaviour
             float c = this.targetPos.position.y;
             float z = this.targetPos.position.z;
             UnityEngine.Vector3 a1 = new UnityEngine.Vector3(f, c, z);
-            ((UnityEngine.Component) this).transform.position = UnityEngine.Vector3.Lerp(this.source, a1, a);
+            this.transform.position = UnityEngine.Vector3.Lerp(this.source, a1, a);
             if (CameraMatch.doRotation) {
                 // Slerp clamps its factor to 0..1. Rotation therefore waits until the camera is
                 // within 5 units and speeds up as it nears the target.
-                float d = UnityEngine.Vector3.Distance(this.targetPos.position, ((UnityEngine.Component) this).transform.position);
-                ((UnityEngine.Component) this).transform.rotation = UnityEngine.Quaternion.Slerp(((UnityEngine.Component) this).transform.rotation, this.targetPos.rotation, UnityEngine.Time.deltaTime * (5 - d));
+                float d = UnityEngine.Vector3.Distance(this.targetPos.position, this.transform.position);
+                this.transform.rotation = UnityEngine.Quaternion.Slerp(this.transform.rotation, this.targetPos.rotation, UnityEngine.Time.deltaTime * (5 - d));
             }
             this.justMatched = true;
         }
@@ -120,12 +120,12 @@ public class CameraMatch : UnityEngine.MonoBehaviour
 
     public virtual void Match () {
         this.endTime = UnityEngine.Time.time + this.matchTime;
-        this.source = ((UnityEngine.Component) this).transform.position;
+        this.source = this.transform.position;
         // cameraStart is the live transform. Only the two vectors below hold the start pose that
         // MatchDone restores.
-        this.cameraStart = ((UnityEngine.Component) this).transform;
+        this.cameraStart = this.transform;
         this.cameraStartRot = this.cameraStart.eulerAngles;
-        this.cameraStartPos = ((UnityEngine.Component) this.cameraStart).transform.position;                
+        this.cameraStartPos = this.cameraStart.position;                
         CameraMatch.matchIsOn = true;
         this.matching = true;
     }
@@ -134,37 +134,37 @@ public class CameraMatch : UnityEngine.MonoBehaviour
     /// Restores the pose captured by the last Match and ends cutscene mode.
     /// </summary>
     public virtual void MatchDone () {
-        ((UnityEngine.Component) this).transform.position = this.cameraStartPos;
-        ((UnityEngine.Component) this).transform.eulerAngles = this.cameraStartRot;
+        this.transform.position = this.cameraStartPos;
+        this.transform.eulerAngles = this.cameraStartRot;
         CameraMatch.matchIsOn = false;
         CameraMatchData.cutScene = false;
     }
 
     public virtual void GUIOff () {
-        ((UnityEngine.Behaviour)this.iMenu).enabled = false;
-        ((UnityEngine.Behaviour)this.iInv).enabled = false;
-        ((UnityEngine.Behaviour)this.iProfile).enabled = false;
-        ((UnityEngine.Behaviour)this.iCompass).enabled = false;
+        this.iMenu.enabled = false;
+        this.iInv.enabled = false;
+        this.iProfile.enabled = false;
+        this.iCompass.enabled = false;
         CameraMatch.GUIenabled = false;
     }
 
     public virtual void GUIOn () {
         // The menu icon stays hidden during a quick-time countdown, while the other icons return
         // regardless.
-        if (!QuickTimeCountDown.countdownOn) ((UnityEngine.Behaviour)this.iMenu).enabled = true;
-        ((UnityEngine.Behaviour)this.iInv).enabled = true;
-        ((UnityEngine.Behaviour)this.iProfile).enabled = true;
-        ((UnityEngine.Behaviour)this.iCompass).enabled = true;
+        if (!QuickTimeCountDown.countdownOn) this.iMenu.enabled = true;
+        this.iInv.enabled = true;
+        this.iProfile.enabled = true;
+        this.iCompass.enabled = true;
         CameraMatch.GUIenabled = true;
     }
 
     public virtual void GUIxOn () {
-        ((UnityEngine.Behaviour)this.iGUIx).enabled = true;
+        this.iGUIx.enabled = true;
         InvXGUI.iGUIxShowing = true;
     }
 
     public virtual void GUIxOff () {
-        ((UnityEngine.Behaviour)this.iGUIx).enabled = false;
+        this.iGUIx.enabled = false;
         InvXGUI.iGUIxShowing = false;
     }
 
@@ -173,12 +173,12 @@ public class CameraMatch : UnityEngine.MonoBehaviour
     /// they are.
     /// </summary>
     public virtual void GUIMenuOff () {
-        ((UnityEngine.Behaviour)this.iMenu).enabled = false;
+        this.iMenu.enabled = false;
         CameraMatch.GUIenabled = false;
     }
 
     public virtual void GUIInvOn () {
-        ((UnityEngine.Behaviour)this.iInv).enabled = true;
+        this.iInv.enabled = true;
     }
   
     public virtual void Main () {

@@ -33,11 +33,11 @@ public class CameraMatchData : UnityEngine.MonoBehaviour
     }
 
     public virtual void Start () {
-        this.fPCamera = ((UnityEngine.Component) UnityEngine.Camera.main).gameObject;
+        this.fPCamera = UnityEngine.Camera.main.gameObject;
         // The target and look point are always this object's own transform, replacing any
         // inspector values.
-        this.targetPos = ((UnityEngine.Component) this).gameObject.transform;
-        this.targetLook = ((UnityEngine.Component) this).gameObject.transform;
+        this.targetPos = this.gameObject.transform;
+        this.targetLook = this.gameObject.transform;
         this.compass = UnityEngine.GameObject.Find("iCompass");
     }
 
@@ -75,7 +75,7 @@ public class CameraMatchData : UnityEngine.MonoBehaviour
                 UnityEngine.Ray a = UnityEngine.Camera.main.ScreenPointToRay(ua.position);
                 // Matching is by name, so any object with this object's name within 30 units
                 // counts as a hit on this focus point.
-                if (UnityEngine.Physics.Raycast(a, out this.hit, 30)) if (((UnityEngine.Object) this.hit.transform).name == ((UnityEngine.Object) ((UnityEngine.Component) this).gameObject).name) this.focusCamera = true;
+                if (UnityEngine.Physics.Raycast(a, out this.hit, 30)) if (this.hit.transform.name == this.gameObject.name) this.focusCamera = true;
             }
         }
     }

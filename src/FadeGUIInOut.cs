@@ -85,7 +85,7 @@ public class FadeGUIInOut : MonoBehaviour
     	}
     
     	// The text stays hidden after fading out.
-    	title.GetComponent<GUIText>().enabled = false;
+    	title.enabled = false;
 
 	}
 }

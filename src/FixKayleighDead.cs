@@ -9,7 +9,7 @@ public class FixKayleighDead : UnityEngine.MonoBehaviour
 
     public virtual void OnDeserialized () {
         // This only ever sets SavedDead to true. A living character leaves the animator untouched.
-        if (!Profile.kAlive) ((UnityEngine.Animator) ((UnityEngine.Component) this).GetComponent(typeof(UnityEngine.Animator))).SetBool("SavedDead", true);
+        if (!Profile.kAlive) ((UnityEngine.Animator) this.GetComponent(typeof(UnityEngine.Animator))).SetBool("SavedDead", true);
     }
 
     public virtual void Main () {

@@ -13,7 +13,7 @@ public class FixLight : UnityEngine.MonoBehaviour
     public virtual void OnDeserialized () {
         // greenMat is reapplied only when sbGreen is set. Otherwise the renderer keeps its loaded
         // material.
-        if (this.sbGreen) ((UnityEngine.Component) this).GetComponent<UnityEngine.Renderer>().material = this.greenMat;
+        if (this.sbGreen) this.GetComponent<UnityEngine.Renderer>().material = this.greenMat;
     }
 
     public virtual void Main () {

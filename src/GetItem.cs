@@ -160,7 +160,7 @@ public class GetItem : MonoBehaviour
 		   					endGui = true;
 		   					
 		   					// The picked item is moved out of view rather than destroyed.
-		   					hit.transform.gameObject.transform.position = new Vector3(-300, -300, -300);
+		   					hit.transform.position = new Vector3(-300, -300, -300);
 		   				
 						}
 						

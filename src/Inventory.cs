@@ -26,7 +26,7 @@ public class Inventory : MonoBehaviour
 	public virtual void Start () {
 		
 		getItemScript = GameObject.Find("InventoryCamera");
-		cameraPlayer = (Camera)Camera.main.GetComponent(typeof(Camera));
+		cameraPlayer = Camera.main;
 		iGUIx = GameObject.Find("iInvX").GetComponent<GUITexture>();
 		myObject = GameObject.Find("DONTDESTROY");
 		

@@ -40,8 +40,8 @@ public class ItemSelect : MonoBehaviour {
 	public virtual void Start ()
 	{
 		inventoryScript = GameObject.Find("InventoryCamera");
-		cameraMatch = ((Camera)Camera.main.GetComponent(typeof(Camera))).gameObject;
-		cameraPlayer = ((Camera)Camera.main.GetComponent(typeof(Camera)));
+		cameraMatch = Camera.main.gameObject;
+		cameraPlayer = Camera.main;
 		iGUIx = GameObject.Find("iInvX").GetComponent<GUITexture>();
 	}
 

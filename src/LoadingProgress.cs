@@ -56,7 +56,7 @@ public class LoadingProgress : MonoBehaviour
 		loadingCamera.GetComponent<Camera>().enabled = true;
 		// The main camera is sent FadeOver before it is disabled, while it is still Camera.main.
 		Camera.main.SendMessage("FadeOver");
-		Camera.main.GetComponent<Camera>().enabled = false;
+		Camera.main.enabled = false;
 		loadIsOn = true;
 	}
 
@@ -70,7 +70,7 @@ public class LoadingProgress : MonoBehaviour
 		asyncProgess.allowSceneActivation = true;
 		loadingCamera.GetComponent<Camera>().enabled = true;
 		Camera.main.SendMessage("FadeOver");
-		Camera.main.GetComponent<Camera>().enabled = false;
+		Camera.main.enabled = false;
 		loadIsOn = true;
 	}
 

@@ -59,15 +59,15 @@ public class ToggleMenu : MonoBehaviour
 
 				// The pause button counts only while its texture is visible, and the menu entries
 				// only while menuOn is true.
-				if((this.gameObject.GetComponent<GUITexture>()).HitTest(touch.position) && this.gameObject.GetComponent<GUITexture>().enabled){
+				if(this.gameObject.GetComponent<GUITexture>().HitTest(touch.position) && this.gameObject.GetComponent<GUITexture>().enabled){
 					PauseGame();
-				} else if (save.GetComponent<GUIText>().HitTest(touch.position) && menuOn){
+				} else if (save.HitTest(touch.position) && menuOn){
 					this.gameObject.GetComponent<AudioSource>().Play();
 					SaveGame();
-				} else if (resume.GetComponent<GUIText>().HitTest(touch.position) && menuOn){
+				} else if (resume.HitTest(touch.position) && menuOn){
 					this.gameObject.GetComponent<AudioSource>().Play();
 					ResumeGame();
-				} else if (exit.GetComponent<GUIText>().HitTest(touch.position) && menuOn){
+				} else if (exit.HitTest(touch.position) && menuOn){
 					this.gameObject.GetComponent<AudioSource>().Play();
 					StartCoroutine(ExitGame());
 				}
@@ -117,8 +117,8 @@ public class ToggleMenu : MonoBehaviour
 	}
 
 	public virtual void SetControlsOnOpen(){
-		lookSTitle=(GameObject.Find("LookSensitivity").GetComponent<GUIText>());
-		lookSTitleS=(GameObject.Find("LookSensitivity (1)").GetComponent<GUIText>());
+		lookSTitle=GameObject.Find("LookSensitivity").GetComponent<GUIText>();
+		lookSTitleS=GameObject.Find("LookSensitivity (1)").GetComponent<GUIText>();
 		// The defaults 0.5, InvertX 1 and InvertY 0 match those in TouchLook.ReLoadLookS, so the
 		// menu and the camera agree before anything is saved.
 		lookSTitle.text= RuntimeServices.op_Addition("Look Sensitivity: ",PlayerPrefs.GetFloat("LookSens",.5f).ToString("F2"));
