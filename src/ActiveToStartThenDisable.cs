@@ -15,7 +15,7 @@ public class ActiveToStartThenDisable : UnityEngine.MonoBehaviour
 
     public virtual void Awake () {
         if (!hasChildren) this.gameObject.SetActive(false);
-        else this.transform.position = new UnityEngine.Vector3(0 - 300, 0 - 300, 0 - 300);
+        else this.transform.position = new UnityEngine.Vector3(-300, -300, -300);
     }
 
     /// <summary>

@@ -104,18 +104,15 @@ public class ButtonPress2 : UnityEngine.MonoBehaviour
             yield return new UnityEngine.WaitForSeconds(1.0f);
             // transform.position returns a Vector3 value, so each axis is changed on a copy and
             // written back. This happens while the screen is faded out.
-            float a = -92.349f;
-            UnityEngine.Vector3 b = this.jason.transform.position;
-            b.x = a;
-            this.jason.transform.position = b;
-            float c = -7.0787f;
-            UnityEngine.Vector3 d = this.jason.transform.position;
-            d.y = c;
-            this.jason.transform.position = d;
-            float e = -18.228f;
-            UnityEngine.Vector3 f = this.jason.transform.position;
-            f.z = e;
-            this.jason.transform.position = f;
+            UnityEngine.Vector3 position = this.jason.transform.position;
+            position.x = -92.349f;
+            this.jason.transform.position = position;
+            position = this.jason.transform.position;
+            position.y = -7.0787f;
+            this.jason.transform.position = position;
+            position = this.jason.transform.position;
+            position.z = -18.228f;
+            this.jason.transform.position = position;
             this.idleAxe.SetActive(true);
             // Find only returns active objects, so JasonBloody and Dragon Axe must still be active
             // at this point.

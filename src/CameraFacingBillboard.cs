@@ -12,10 +12,10 @@ public class CameraFacingBillboard : UnityEngine.MonoBehaviour
     /// its world transform, so a parent scale of 2,2,2 gives a world scale of 2,2,2.
     /// </summary>
     public virtual void Start () {
-        UnityEngine.Transform a = this.transform.parent;
+        UnityEngine.Transform parent = this.transform.parent;
         this.transform.parent = null;
-        this.transform.localScale = new UnityEngine.Vector3(1 * a.localScale.x, 1 * a.localScale.y, 1 * a.localScale.z);
-        this.transform.parent = a;
+        this.transform.localScale = parent.localScale;
+        this.transform.parent = parent;
     }
 
     /// <summary>

@@ -76,7 +76,7 @@ public class CameraMatch : UnityEngine.MonoBehaviour
             // The exact snap to the target happens only after a frame that interpolated.
             if (this.justMatched) {
                 if (CameraMatch.doRotation) this.transform.rotation = this.targetPos.rotation;
-                this.transform.position = new UnityEngine.Vector3(this.targetPos.position.x, this.targetPos.position.y, this.targetPos.position.z);
+                this.transform.position = this.targetPos.position;
                 this.justMatched = false;
             }
             if (UnityEngine.Time.time >= this.endTime) {
@@ -92,11 +92,7 @@ public class CameraMatch : UnityEngine.MonoBehaviour
             // matchTime. With matchTime 2 and 0.5 s gone, a is 0.25.
             float a = (UnityEngine.Time.time - this.endTime + this.matchTime) / this.matchTime;
             WaveLike(a, 9);
-            float f = this.targetPos.position.x;
-            float c = this.targetPos.position.y;
-            float z = this.targetPos.position.z;
-            UnityEngine.Vector3 a1 = new UnityEngine.Vector3(f, c, z);
-            this.transform.position = UnityEngine.Vector3.Lerp(this.source, a1, a);
+            this.transform.position = UnityEngine.Vector3.Lerp(this.source, this.targetPos.position, a);
             if (CameraMatch.doRotation) {
                 // Slerp clamps its factor to 0..1. Rotation therefore waits until the camera is
                 // within 5 units and speeds up as it nears the target.
@@ -113,7 +109,7 @@ public class CameraMatch : UnityEngine.MonoBehaviour
     /// </summary>
     public static float WaveLike (float tStep, int iterations) {
         for (int a = 0; a < iterations; a++) {
-            tStep = (1 - UnityEngine.Mathf.Cos(tStep * 3.1415927f)) / 2;
+            tStep = (1 - UnityEngine.Mathf.Cos(tStep * UnityEngine.Mathf.PI)) / 2;
         }
         return tStep;
     }

@@ -346,7 +346,7 @@ public class Conversation : MonoBehaviour {
 	 while(coolVar.Length > 0){
 
 		// A line without "|" throws here, since partsArray[1] would not exist.
-		partsArray = coolVar.Split("|"[0]);
+		partsArray = coolVar.Split('|');
 		whoGUI = partsArray[0];
  	 	theMessage = partsArray[1];		
 		

@@ -58,7 +58,7 @@ public class DontDestroyOnLoad : MonoBehaviour
     	myBackupInventory.Clear();
     	((GetItem)inventoryScript.GetComponent(typeof(GetItem))).myInventory.Clear();
     	
-    	test = stringInv.Split("," [0]);
+    	test = stringInv.Split(',');
     	
     	// Drops the last piece, which is the empty one after the trailing comma. "Key,Map," adds
     	// two items and an empty string adds none.

@@ -34,7 +34,7 @@ public class FramesPerSecond : MonoBehaviour
 		{
 			
 			// Refreshes every updateInterval, 0.5 s by default.
-			GetComponent<GUIText>().text = string.Empty + (accum / frames) .ToString("f2");
+			GetComponent<GUIText>().text = (accum / frames).ToString("f2");
 		
 			timeleft = updateInterval;
 		

@@ -57,10 +57,9 @@ public class Menu : MonoBehaviour
 				{
 					// The button dims to alpha 0.33 as press feedback. FixColor sets it back to 1
 					// after 0.15 s.
-					float xxxx = 0.33f;
-					Color colll = alf.color;
-					colll.a = xxxx;
-					alf.color = colll;
+					Color buttonColor = alf.color;
+					buttonColor.a = 0.33f;
+					alf.color = buttonColor;
 					StartCoroutine(MenuRun());
 		
 				}
@@ -147,9 +146,8 @@ public class Menu : MonoBehaviour
 	public IEnumerator FixColor()
 	{
 		yield return new WaitForSeconds(0.15f);
-		float xxxx = 1;
-		Color colll = alf.color;
-		colll.a = xxxx;
-		alf.color = colll;
+		Color buttonColor = alf.color;
+		buttonColor.a = 1;
+		alf.color = buttonColor;
 	}
 }

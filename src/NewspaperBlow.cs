@@ -18,8 +18,8 @@ public class NewspaperBlow : MonoBehaviour
 
 	public void Start()
 	{
-		int width = (Screen.width);
-		int height = (Screen.height);
+		int width = Screen.width;
+		int height = Screen.height;
 		// Places the paper 1/5.5 of the width in from the right, 1/3.4 of the height up and 1.3
 		// units in front of the camera. On 1920x1080 that is about (1570.9, 317.6).
 		screenPosition = new Vector3(width - (width / 5.5f) ,height / 3.4f ,1.3f);

@@ -5,11 +5,11 @@ using UnityEngine;
 public class SpinWheel : MonoBehaviour
 {
 	[NonSerialized]
-	public static bool spinWheel=new bool();
+	public static bool spinWheel;
 	
-	private RaycastHit hit= new RaycastHit();
-	public int countOfSpins=new int();
-	public int numOfSpinsForWin=new int();
+	private RaycastHit hit;
+	public int countOfSpins;
+	public int numOfSpinsForWin;
 	
 	public GameObject number5;
 	public GameObject number6;
@@ -56,16 +56,12 @@ public class SpinWheel : MonoBehaviour
 		// the solved state.
 		SpinWheel.spinWheel=false;
 			
-		GameObject tmp;
-		tmp = GameObject.Find("Zodiac_Numbers_Puzzle");
-		tmp.GetComponent<AudioSource>().Play();
+		GameObject.Find("Zodiac_Numbers_Puzzle").GetComponent<AudioSource>().Play();
 		
 		number8.GetComponent<Collider>().enabled=false;
 		number5.GetComponent<Collider>().enabled=false;
 		number6.GetComponent<Collider>().enabled=false;
 		number7.GetComponent<Collider>().enabled=false;
-		GameObject spinPuzzle;
-		spinPuzzle=GameObject.Find("ConvoOpenTreasureRoom");
-		spinPuzzle.GetComponent<Conversation>().startConvo=true;
+		GameObject.Find("ConvoOpenTreasureRoom").GetComponent<Conversation>().startConvo=true;
 	}
 }

@@ -10,7 +10,7 @@ public class ToggleMenu : MonoBehaviour
 	internal string gameName="SavedGame";
 	
 	[NonSerialized]
-	public static bool paused=new bool();
+	public static bool paused;
 	
 	[NonSerialized]
 	public static bool moveIsOk=true;
@@ -89,7 +89,7 @@ public class ToggleMenu : MonoBehaviour
 	public virtual void InvertX (bool toggleX){
 		Debug.Log(RuntimeServices.op_Addition("InvertX: ",toggleX));
 
-		int newValue = default(int);
+		int newValue;
 		if (toggleX){
 			newValue=1;
 		}else{
@@ -101,7 +101,7 @@ public class ToggleMenu : MonoBehaviour
 	public virtual void InvertY (bool toggleY){
 		Debug.Log(RuntimeServices.op_Addition("InvertY: ",toggleY));
 
-		int newValue = default(int);
+		int newValue;
 		if (toggleY){
 			newValue=1;
 		}else{

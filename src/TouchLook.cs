@@ -35,16 +35,14 @@ public class TouchLook : MonoBehaviour
 		sensitivityY=20;
 		sensitivityX*=PlayerPrefs.GetFloat("LookSens", .5f);
 		sensitivityY*=PlayerPrefs.GetFloat("LookSens", .5f);
-		int tmpX = default(int);
-		tmpX=PlayerPrefs.GetInt("InvertX", 1);
-		int tmpY = default(int);
-		tmpY=PlayerPrefs.GetInt("InvertY", 0);
-		if(tmpX==1){
+		int savedInvertX = PlayerPrefs.GetInt("InvertX", 1);
+		int savedInvertY = PlayerPrefs.GetInt("InvertY", 0);
+		if(savedInvertX==1){
 			invertX=true;
 		}else{
 			invertX=false;
 		}
-		if(tmpY==1){
+		if(savedInvertY==1){
 			invertY=true;
 		}else{
 			invertY=false;

@@ -26,8 +26,7 @@ public class V_PositionCycler : MonoBehaviour
 		// scalar moves from 1 down to 0 and back once every 1/speed seconds; at speed 0.2 that is
 		// every 5 seconds. The object swings between yPos+upRange and yPos-downRange.
 		float scalar = Mathf.Cos(Time.time*speed*2*Mathf.PI)*0.5f+0.5f;
-		float newY = default(float);
-		newY=upPos*scalar+downPos*(1-scalar);
+		float newY = upPos*scalar+downPos*(1-scalar);
 		Vector3 tmp = this.transform.position;
 		tmp.y=newY;
 		this.transform.position=tmp;

@@ -4,7 +4,7 @@ using UnityEngine;
 [Serializable]
 public class VolumeFadeOut : MonoBehaviour
 {
-	private float audio1Volume=new float();
+	private float audio1Volume;
 	
 	[NonSerialized]
 	public static bool fadeOutMusic;
