@@ -45,26 +45,26 @@ public class ButtonPress : UnityEngine.MonoBehaviour
         if (Inventory.inventoryToggled) return;
         // Every button sees every touch. Only the one whose object name matches the collider hit
         // within 2 units reacts, so button names must be unique.
-        foreach (UnityEngine.Touch ua in UnityEngine.Input.touches) if (ua.phase == UnityEngine.TouchPhase.Ended) {
-            UnityEngine.Ray a = UnityEngine.Camera.main.ScreenPointToRay(ua.position);
-            if (UnityEngine.Physics.Raycast(a, out this.hit, 2.0f)) if (this.hit.collider.name == this.gameObject.name) {
+        foreach (UnityEngine.Touch touch in UnityEngine.Input.touches) if (touch.phase == UnityEngine.TouchPhase.Ended) {
+            UnityEngine.Ray ray = UnityEngine.Camera.main.ScreenPointToRay(touch.position);
+            if (UnityEngine.Physics.Raycast(ray, out this.hit, 2.0f)) if (this.hit.collider.name == this.gameObject.name) {
                 UnityEngine.GameObject.Find("Group88").GetComponent<UnityEngine.AudioSource>().Play();
                 if (ButtonPress.positionHolder == 1) {
                     // The entry is this object's name, which CorrectCheck compares against the
                     // expected button names.
                     ButtonPress.number1 = this.name;
-                    UnityEngine.GameObject a1 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.insNumber, this.pos1.transform.position, this.pos1.transform.rotation);
-                    a1.name = "newNum1";
+                    UnityEngine.GameObject marker1 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.insNumber, this.pos1.transform.position, this.pos1.transform.rotation);
+                    marker1.name = "newNum1";
                 }
                 else if (ButtonPress.positionHolder == 2) {
                     ButtonPress.number2 = this.name;
-                    UnityEngine.GameObject a2 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.insNumber, this.pos2.transform.position, this.pos2.transform.rotation);
-                    a2.name = "newNum2";
+                    UnityEngine.GameObject marker2 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.insNumber, this.pos2.transform.position, this.pos2.transform.rotation);
+                    marker2.name = "newNum2";
                 }
                 else if (ButtonPress.positionHolder == 3) {
                     ButtonPress.number3 = this.name;
-                    UnityEngine.GameObject a3 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.insNumber, this.pos3.transform.position, this.pos3.transform.rotation);
-                    a3.name = "newNum3";
+                    UnityEngine.GameObject marker3 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.insNumber, this.pos3.transform.position, this.pos3.transform.rotation);
+                    marker3.name = "newNum3";
                     // CorrectCheck runs up to its first yield before this call returns.
                     // positionHolder then becomes 4, which blocks entries until the check resets
                     // it.

@@ -46,31 +46,31 @@ public class ButtonPress2 : UnityEngine.MonoBehaviour
     public virtual void Update () {
         if (!ButtonPress2.buttonsReady) return;
         if (Inventory.inventoryToggled) return;
-        foreach (UnityEngine.Touch ua in UnityEngine.Input.touches) if (ua.phase == UnityEngine.TouchPhase.Ended) {
-            UnityEngine.Ray a = UnityEngine.Camera.main.ScreenPointToRay(ua.position);
+        foreach (UnityEngine.Touch touch in UnityEngine.Input.touches) if (touch.phase == UnityEngine.TouchPhase.Ended) {
+            UnityEngine.Ray ray = UnityEngine.Camera.main.ScreenPointToRay(touch.position);
             // Only the button whose object name matches the collider hit within 2 units reacts, so
             // button names must be unique.
-            if (UnityEngine.Physics.Raycast(a, out this.hit, 2.0f)) if (this.hit.collider.name == this.gameObject.name) {
+            if (UnityEngine.Physics.Raycast(ray, out this.hit, 2.0f)) if (this.hit.collider.name == this.gameObject.name) {
                     UnityEngine.GameObject.Find("Group88").GetComponent<UnityEngine.AudioSource>().Play();
                     if (ButtonPress2.positionHolder == 1) {
                         ButtonPress2.number1 = this.name;
-                        UnityEngine.GameObject a1 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.insNumber, this.pos1.transform.position, this.pos1.transform.rotation);
-                        a1.name = "newNum1";
+                        UnityEngine.GameObject marker1 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.insNumber, this.pos1.transform.position, this.pos1.transform.rotation);
+                        marker1.name = "newNum1";
                     }
                     else if (ButtonPress2.positionHolder == 2) {
                         ButtonPress2.number2 = this.name;
-                        UnityEngine.GameObject a2 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.insNumber, this.pos2.transform.position, this.pos2.transform.rotation);
-                        a2.name = "newNum2";
+                        UnityEngine.GameObject marker2 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.insNumber, this.pos2.transform.position, this.pos2.transform.rotation);
+                        marker2.name = "newNum2";
                     }
                     else if (ButtonPress2.positionHolder == 3) {
                         ButtonPress2.number3 = this.name;
-                        UnityEngine.GameObject a3 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.insNumber, this.pos3.transform.position, this.pos3.transform.rotation);
-                        a3.name = "newNum3";
+                        UnityEngine.GameObject marker3 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.insNumber, this.pos3.transform.position, this.pos3.transform.rotation);
+                        marker3.name = "newNum3";
                     }
                     else if (ButtonPress2.positionHolder == 4) {
                         ButtonPress2.number4 = this.name;
-                        UnityEngine.GameObject a4 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.insNumber, this.pos4.transform.position, this.pos4.transform.rotation);
-                        a4.name = "newNum4";
+                        UnityEngine.GameObject marker4 = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.insNumber, this.pos4.transform.position, this.pos4.transform.rotation);
+                        marker4.name = "newNum4";
                         // CorrectCheck runs up to its first yield before this call returns.
                         // positionHolder then becomes 5 and blocks entries until it is reset.
                         this.StartCoroutine(CorrectCheck());

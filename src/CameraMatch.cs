@@ -89,15 +89,15 @@ public class CameraMatch : UnityEngine.MonoBehaviour
         }
         else {
             // Fraction of the move elapsed since Match, because endTime is the start time plus
-            // matchTime. With matchTime 2 and 0.5 s gone, a is 0.25.
-            float a = (UnityEngine.Time.time - this.endTime + this.matchTime) / this.matchTime;
-            WaveLike(a, 9);
-            this.transform.position = UnityEngine.Vector3.Lerp(this.source, this.targetPos.position, a);
+            // matchTime. With matchTime 2 and 0.5 s gone, progress is 0.25.
+            float progress = (UnityEngine.Time.time - this.endTime + this.matchTime) / this.matchTime;
+            WaveLike(progress, 9);
+            this.transform.position = UnityEngine.Vector3.Lerp(this.source, this.targetPos.position, progress);
             if (CameraMatch.doRotation) {
                 // Slerp clamps its factor to 0..1. Rotation therefore waits until the camera is
                 // within 5 units and speeds up as it nears the target.
-                float d = UnityEngine.Vector3.Distance(this.targetPos.position, this.transform.position);
-                this.transform.rotation = UnityEngine.Quaternion.Slerp(this.transform.rotation, this.targetPos.rotation, UnityEngine.Time.deltaTime * (5 - d));
+                float distance = UnityEngine.Vector3.Distance(this.targetPos.position, this.transform.position);
+                this.transform.rotation = UnityEngine.Quaternion.Slerp(this.transform.rotation, this.targetPos.rotation, UnityEngine.Time.deltaTime * (5 - distance));
             }
             this.justMatched = true;
         }
@@ -108,7 +108,7 @@ public class CameraMatch : UnityEngine.MonoBehaviour
     /// while 0.25 becomes about 0.146 after one pass, so values are pushed toward 0 or 1.
     /// </summary>
     public static float WaveLike (float tStep, int iterations) {
-        for (int a = 0; a < iterations; a++) {
+        for (int i = 0; i < iterations; i++) {
             tStep = (1 - UnityEngine.Mathf.Cos(tStep * UnityEngine.Mathf.PI)) / 2;
         }
         return tStep;

@@ -66,16 +66,16 @@ public class CameraMatchData : UnityEngine.MonoBehaviour
             this.StartCoroutine(DoTheJob());
             this.focusCamera = false;
         }
-        foreach (UnityEngine.Touch ua in UnityEngine.Input.touches) {
+        foreach (UnityEngine.Touch touch in UnityEngine.Input.touches) {
             // touchTime is shared by all fingers, so with several touches the latest Began sets
             // it.
-            if (ua.phase == UnityEngine.TouchPhase.Began) this.touchTime = UnityEngine.Time.time;
+            if (touch.phase == UnityEngine.TouchPhase.Began) this.touchTime = UnityEngine.Time.time;
             // A tap is a touch that ends or is cancelled within 0.5 s of its start.
-            if ((ua.phase == UnityEngine.TouchPhase.Ended) || (ua.phase == UnityEngine.TouchPhase.Canceled)) if (!(UnityEngine.Time.time - this.touchTime > 0.5f)) {
-                UnityEngine.Ray a = UnityEngine.Camera.main.ScreenPointToRay(ua.position);
+            if ((touch.phase == UnityEngine.TouchPhase.Ended) || (touch.phase == UnityEngine.TouchPhase.Canceled)) if (!(UnityEngine.Time.time - this.touchTime > 0.5f)) {
+                UnityEngine.Ray ray = UnityEngine.Camera.main.ScreenPointToRay(touch.position);
                 // Matching is by name, so any object with this object's name within 30 units
                 // counts as a hit on this focus point.
-                if (UnityEngine.Physics.Raycast(a, out this.hit, 30)) if (this.hit.transform.name == this.gameObject.name) this.focusCamera = true;
+                if (UnityEngine.Physics.Raycast(ray, out this.hit, 30)) if (this.hit.transform.name == this.gameObject.name) this.focusCamera = true;
             }
         }
     }

@@ -46,7 +46,7 @@ public class Conversation : MonoBehaviour {
 	/// Reset per conversation; i indexes messages.
 	/// </summary>
 	private int i = 0;
-	private string coolVar;
+	private string currentLine;
 	private string[] partsArray;
 	private int stringLength;
 	
@@ -339,14 +339,14 @@ public class Conversation : MonoBehaviour {
 	 cameraMatch.SendMessage("GUIOff");
 	 
 	 i = 0;
-	 coolVar = (string)messages[i];
+	 currentLine = (string)messages[i];
 
 	 // An empty string ends the conversation, so an empty inspector line cuts off all lines after
 	 // it.
-	 while(coolVar.Length > 0){
+	 while(currentLine.Length > 0){
 
 		// A line without "|" throws here, since partsArray[1] would not exist.
-		partsArray = coolVar.Split('|');
+		partsArray = currentLine.Split('|');
 		whoGUI = partsArray[0];
  	 	theMessage = partsArray[1];		
 		
@@ -381,7 +381,7 @@ public class Conversation : MonoBehaviour {
 
 		i++;
 	 	// If all 22 lines are filled, line23 still ends the loop before the list runs out.
-	 	coolVar = (string)messages[i];
+	 	currentLine = (string)messages[i];
 
 	 }
 	 showMessage = false;

@@ -37,7 +37,7 @@ public class ConvoSub1 : MonoBehaviour {
 	
 	bool showMessage;
 	int i;
-	string coolVar;
+	string currentLine;
 	string[] partsArray;
 	int stringLength;
 	float screenWidth;
@@ -254,13 +254,13 @@ public class ConvoSub1 : MonoBehaviour {
 		
 		// looooop to iterate through all lines
 		i = 0;
-		coolVar = messages[i] as string;
+		currentLine = messages[i] as string;
 			
 		// Stops at the first empty line, so lines after a blank slot never play; a null slot
 		// throws here.
-		while(coolVar.Length > 0 ){
+		while(currentLine.Length > 0 ){
 				
-			partsArray = coolVar.Split(char.Parse("|"));
+			partsArray = currentLine.Split(char.Parse("|"));
 			whoGUI = partsArray[0];
 			// Every line needs a "|" or indexing [1] throws; text after a second "|" is dropped.
 			theMessage = partsArray[1];
@@ -302,7 +302,7 @@ public class ConvoSub1 : MonoBehaviour {
 			// go to the next line down
 			i++;
 			// After line20 an empty string ends the loop instead of indexing past the list.
-			coolVar = i < messages.Count ? messages[i] as string : string.Empty;
+			currentLine = i < messages.Count ? messages[i] as string : string.Empty;
 		}
 		showMessage = false;
 		nextMsg = false;

@@ -33,7 +33,7 @@ public class ConvoSub2 : MonoBehaviour {
 	
 	bool showMessage;
 	int i;
-	string coolVar;
+	string currentLine;
 	string[] partsArray;
 	int stringLength;
 	float screenWidth;
@@ -252,12 +252,12 @@ public class ConvoSub2 : MonoBehaviour {
 		
 		// looooop to iterate through all lines
 		i = 0;
-		coolVar = messages[i] as string;
+		currentLine = messages[i] as string;
 			
 		// Stops at the first empty line; a null slot or a line without "|" throws.
-		while(coolVar.Length > 0 ){
+		while(currentLine.Length > 0 ){
 			
-			partsArray = coolVar.Split(char.Parse("|"));
+			partsArray = currentLine.Split(char.Parse("|"));
 			whoGUI = partsArray[0];
 			theMessage = partsArray[1];
 				
@@ -295,7 +295,7 @@ public class ConvoSub2 : MonoBehaviour {
 			// go to the next line down
 			i++;
 			// After line20 an empty string ends the loop instead of indexing past the list.
-			coolVar = i < messages.Count ? messages[i] as string : string.Empty;
+			currentLine = i < messages.Count ? messages[i] as string : string.Empty;
 		}
 		showMessage = false;
 		nextMsg = false;

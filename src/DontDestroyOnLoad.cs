@@ -9,12 +9,12 @@ public class DontDestroyOnLoad : MonoBehaviour
 	public string stringInv;
 	public string invRebecca;
 	public string invMyles;
-	private string coolVar;
+	private string currentLine;
 	private string[] partsArray;
 	private int stringLength;
 	private int i;
 	private string newAdd;
-	private string[] test;
+	private string[] savedItems;
 	
 	public virtual void Start () {    
     	
@@ -58,13 +58,13 @@ public class DontDestroyOnLoad : MonoBehaviour
     	myBackupInventory.Clear();
     	((GetItem)inventoryScript.GetComponent(typeof(GetItem))).myInventory.Clear();
     	
-    	test = stringInv.Split(',');
+    	savedItems = stringInv.Split(',');
     	
     	// Drops the last piece, which is the empty one after the trailing comma. "Key,Map," adds
     	// two items and an empty string adds none.
-    	for (i = 0; i < test.Length - 1; i ++) {
+    	for (i = 0; i < savedItems.Length - 1; i ++) {
     		
-    		((GetItem)inventoryScript.GetComponent(typeof(GetItem))).myInventory.Add(test[i]);
+    		((GetItem)inventoryScript.GetComponent(typeof(GetItem))).myInventory.Add(savedItems[i]);
     		
     	}
     }

@@ -286,21 +286,21 @@ public class GetItem : MonoBehaviour
 		// can't cut a newer caption short.
 		GetItemEnd += 1;
 	
-		float f;
+		float timerAdjust;
 		
 		stringLength = desc.Length;
 		
 		// Shows 3 s plus 1 s per 20 characters beyond 30. A 90-character text stays 6 s, and 30 or
 		// fewer stay 3 s.
-		f = stringLength / 20f - 1.5f;
+		timerAdjust = stringLength / 20f - 1.5f;
 		
-		if (f < 0) {
+		if (timerAdjust < 0) {
 	
-			f = 0;
+			timerAdjust = 0;
 	
 		}
 	
-		yield return new WaitForSeconds(3 + f);
+		yield return new WaitForSeconds(3 + timerAdjust);
 	
 		if (LoadingProgress.loadIsStarting) {
 			

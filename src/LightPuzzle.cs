@@ -123,9 +123,9 @@ public class LightPuzzle : MonoBehaviour
 
 	public virtual void CreateWinningNumbers()
 	{
-		for (int num = 0; num < Extensions.get_length(winningNumbers); num++)
+		for (int i = 0; i < Extensions.get_length(winningNumbers); i++)
 		{
-			winningA.Add(winningNumbers[num] - 1);
+			winningA.Add(winningNumbers[i] - 1);
 		}
 	}
 
@@ -159,8 +159,8 @@ public class LightPuzzle : MonoBehaviour
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(winningA);
 		while (enumerator.MoveNext())
 		{
-			object obj = enumerator.Current;
-			if (!RuntimeServices.op_Member(obj, circuitsLit))
+			object target = enumerator.Current;
+			if (!RuntimeServices.op_Member(target, circuitsLit))
 			{
 				return;
 			}
@@ -168,8 +168,8 @@ public class LightPuzzle : MonoBehaviour
 		IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(circuitsLit);
 		while (enumerator2.MoveNext())
 		{
-			object obj2 = enumerator2.Current;
-			if (!RuntimeServices.op_Member(obj2, winningA))
+			object litLamp = enumerator2.Current;
+			if (!RuntimeServices.op_Member(litLamp, winningA))
 			{
 				return;
 			}
@@ -248,26 +248,26 @@ public class LightPuzzle : MonoBehaviour
 	public virtual void ChangeLightColors()
 	{
 		// There are 13 lamps, so the lights array needs at least 13 entries.
-		for (int num = 0; num < 13; num++)
+		for (int lamp = 0; lamp < 13; lamp++)
 		{
-			bool flag = false;
+			bool lit = false;
 			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(circuitsLit);
 			while (enumerator.MoveNext())
 			{
 				object item = enumerator.Current;
-				// Compares the boxed array values by value, so a stored int matches num.
-				if (RuntimeServices.EqualityOperator(item, num))
+				// Compares the boxed array values by value, so a stored int matches lamp.
+				if (RuntimeServices.EqualityOperator(item, lamp))
 				{
-					flag = true;
+					lit = true;
 				}
 			}
-			if (flag)
+			if (lit)
 			{
-				lights[num].GetComponent<Renderer>().material = greenMat;
+				lights[lamp].GetComponent<Renderer>().material = greenMat;
 			}
 			else
 			{
-				lights[num].GetComponent<Renderer>().material = redMat;
+				lights[lamp].GetComponent<Renderer>().material = redMat;
 			}
 		}
 	}

@@ -7,7 +7,7 @@ using UnityEngine;
 public class LoadingProgress : MonoBehaviour
 {
 
-	internal AsyncOperation asyncProgess;
+	internal AsyncOperation asyncProgress;
 
 	internal bool loadIsOn;
 
@@ -34,11 +34,11 @@ public class LoadingProgress : MonoBehaviour
 		{
 			// Converts progress from 0–1 to a percentage, so 0.45 shows "Loading 45%". While scene
 			// activation is held back, Unity stops reporting progress at 0.9.
-			fProgress = (int)(asyncProgess.progress * 100);
+			fProgress = (int)(asyncProgress.progress * 100);
 			GetComponent<GUIText>().text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Loading ", fProgress), "%");
 			// Activation is allowed once the loading camera is showing, so the new scene can take
 			// over.
-			asyncProgess.allowSceneActivation = true;
+			asyncProgress.allowSceneActivation = true;
 		}
 	}
 
@@ -47,9 +47,9 @@ public class LoadingProgress : MonoBehaviour
 		print("Load is starting");
 		// Stays true only for the first second of the load.
 		loadIsStarting = true;
-		asyncProgess = Application.LoadLevelAsync(levelName);
+		asyncProgress = Application.LoadLevelAsync(levelName);
 		// Held back so the scene cannot switch before the loading camera takes over.
-		asyncProgess.allowSceneActivation = false;
+		asyncProgress.allowSceneActivation = false;
 		yield return new WaitForSeconds(1);
 		loadIsStarting = false;
 		VolumeFadeOut.fadeOutMusic = false;
@@ -62,12 +62,12 @@ public class LoadingProgress : MonoBehaviour
 
 	public virtual IEnumerator LoadLevelMenu(string levelName)
 	{
-		asyncProgess = Application.LoadLevelAsync(levelName);
-		asyncProgess.allowSceneActivation = false;
+		asyncProgress = Application.LoadLevelAsync(levelName);
+		asyncProgress.allowSceneActivation = false;
 		// For the menu, activation is held for 4 s and then released here rather than in Update.
 		yield return new WaitForSeconds(4);
 		VolumeFadeOut.fadeOutMusic = false;
-		asyncProgess.allowSceneActivation = true;
+		asyncProgress.allowSceneActivation = true;
 		loadingCamera.GetComponent<Camera>().enabled = true;
 		Camera.main.SendMessage("FadeOver");
 		Camera.main.enabled = false;

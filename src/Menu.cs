@@ -15,7 +15,7 @@ public class Menu : MonoBehaviour
 	private string goName;
 	private int goNum;
 	public GameObject loadingGO;
-	internal GUIText alf;
+	internal GUIText buttonText;
 	public bool loadSpeedUp;
 	public static bool dMenuIsOn;
 	public GameObject d1;
@@ -42,7 +42,7 @@ public class Menu : MonoBehaviour
 		if(goName == "NewGame") goNum = 2;
 		if(goName == "Exit") goNum = 3;
 		
-		alf = gameObject.GetComponent<GUIText>();
+		buttonText = gameObject.GetComponent<GUIText>();
 	}
 
 	
@@ -52,14 +52,14 @@ public class Menu : MonoBehaviour
 		if(dMenuIsOn) return;
 		if(Input.touchCount > 0)
 		{
-			if(alf.HitTest(Input.GetTouch(0).position))
+			if(buttonText.HitTest(Input.GetTouch(0).position))
 				if(Input.GetTouch(0).phase == TouchPhase.Began)
 				{
 					// The button dims to alpha 0.33 as press feedback. FixColor sets it back to 1
 					// after 0.15 s.
-					Color buttonColor = alf.color;
+					Color buttonColor = buttonText.color;
 					buttonColor.a = 0.33f;
-					alf.color = buttonColor;
+					buttonText.color = buttonColor;
 					StartCoroutine(MenuRun());
 		
 				}
@@ -146,8 +146,8 @@ public class Menu : MonoBehaviour
 	public IEnumerator FixColor()
 	{
 		yield return new WaitForSeconds(0.15f);
-		Color buttonColor = alf.color;
+		Color buttonColor = buttonText.color;
 		buttonColor.a = 1;
-		alf.color = buttonColor;
+		buttonText.color = buttonColor;
 	}
 }

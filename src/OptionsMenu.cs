@@ -97,10 +97,10 @@ public class OptionsMenu : MonoBehaviour
 		if(deleteIsOn)
 		{
 			// Taps left, e.g. after 2 taps it shows 4.
-			int temp = 6 - deleteCount;
+			int tapsLeft = 6 - deleteCount;
 			// The font is 5% of screen height: 54 px on a 1080-pixel-high screen.
 			GUI.skin.label.fontSize = (int)(0.05f * Screen.height);
-			GUI.Label(new Rect(Screen.width * 0.25f , Screen.height * 0.85f, Screen.width, Screen.height * 0.25f),"Tap 'Delete' " + temp + " more times to delete forever.");
+			GUI.Label(new Rect(Screen.width * 0.25f , Screen.height * 0.85f, Screen.width, Screen.height * 0.25f),"Tap 'Delete' " + tapsLeft + " more times to delete forever.");
 		}
 		if(deleted)
 		{
