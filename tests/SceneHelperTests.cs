@@ -6,7 +6,7 @@ public class SceneHelperTests : GameTest
 	static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 1e-3f);
 	static Material Mat(GameObject go) => go.GetComponent<Renderer>().sharedMaterial;
 
-	// Job 30, as a level runs: scrolling textures, the light on the water, turning and bobbing props.
+	// As a level runs: scrolling textures, the light on the water, turning and bobbing props.
 	[Fact]
 	public void TheSceneMovesWithTime()
 	{

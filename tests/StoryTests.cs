@@ -29,7 +29,7 @@ public class StoryTests : GameTest
 		return go;
 	}
 
-	// Job 17, as played: tap Jason's conversation; its "d" line gives the lighter.
+	// As played: tap Jason's conversation; its "d" line gives the lighter.
 	[Fact]
 	public void TalkingToJasonGivesTheLighter()
 	{
@@ -169,7 +169,7 @@ public class StoryTests : GameTest
 		Assert.Equal("SurvivalIsland_Menu", Application.loadedLevelName);
 	}
 
-	// Job 18: the objects the openings use, as their levels hold them.
+	// The objects the openings use, as their levels hold them.
 	static void Opening(Action<LevelStartCutscene> flags)
 	{
 		Player();
@@ -241,7 +241,7 @@ public class StoryTests : GameTest
 		Assert.False(LevelStartCutscene.disableTouches || QuickTimeCountDown.countdownOn || C<AudioSource>("Grate").isPlaying);
 	}
 
-	// Job 26
+	// A countdown on the watch, with its two labels.
 	static QuickTimeCountDown Countdown()
 	{
 		Player();
